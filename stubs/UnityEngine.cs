@@ -75,7 +75,7 @@ namespace UnityEngine
             T component = new T { gameObject = this };
             if (component is RectTransform rect && transform.GetType() == typeof(Transform))
             {
-                rect.CopyFrom(transform);
+                rect.Replace(transform);
                 components[0] = rect;
                 transform = rect;
                 return component;
@@ -152,6 +152,15 @@ namespace UnityEngine
         {
             local = other.local;
             localScale = other.localScale;
+        }
+
+        internal void Replace(Transform old)
+        {
+            CopyFrom(old);
+            parentTransform = old.parentTransform;
+            if (parentTransform != null) parentTransform.children[parentTransform.children.IndexOf(old)] = this;
+            children.AddRange(old.children);
+            foreach (Transform child in children) child.parentTransform = this;
         }
     }
 
