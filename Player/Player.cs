@@ -108,7 +108,7 @@ public class Player
 
     static string Describe(GameObject go)
     {
-        string text = $"{go.name}: {(go.activeInHierarchy ? "active" : "inactive")}";
+        string text = $"{go.name}: {(go.activeInHierarchy ? "active" : go.activeSelf ? "active in an inactive parent" : "inactive")}";
         if (go.transform is not RectTransform) text += $" at {go.transform.position}";
         if (go.transform.localScale.x != 1 || go.transform.localScale.y != 1) text += $" scale {go.transform.localScale}";
         if (go.transform is RectTransform rect && go.GetComponent<Button>() == null) text += $" at {rect.anchoredPosition}";

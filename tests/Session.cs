@@ -39,6 +39,10 @@ public sealed class Session : IDisposable
         return output.ToString();
     }
 
+    public string Prefs => File.Exists(Path.Combine(Data, "prefs.txt")) ? File.ReadAllText(Path.Combine(Data, "prefs.txt")) : "";
+
+    public T Find<T>(string name) => UnityEngine.Engine.Objects.First(o => o.name == name).GetComponent<T>();
+
     public string Show(string name) => Run($"show {name}").Split('\n')[1].Trim();
 
     public static string Record(int clicks, params int[] unlocked) =>
