@@ -133,6 +133,8 @@ public class MenuTests
         Assert.Equal("GasParticles: active at (960, 700, 0)", session.Show("GasParticles"));
         session.Run("hover Title");
         Assert.StartsWith("GasParticles: inactive", session.Show("GasParticles"));
+        session.Run("click NewGame", "wait 0.3", "hover Exit");
+        Assert.Equal("GasParticles: active at (1800, 1000, 0)", session.Show("GasParticles"));
     }
 
     [Fact]

@@ -45,9 +45,22 @@ public sealed class Session : IDisposable
 
     public string Show(string name) => Run($"show {name}").Split('\n')[1].Trim();
 
-    public static string Record(int clicks, params int[] unlocked) =>
-        $"{{\"totalCount\":{clicks},\"stageCount\":0,\"burpCount\":0,\"fartCount\":0,\"enlargeCount\":0,\"boomCount\":0," +
+    public static string Record(int clicks, params int[] unlocked) => Record(clicks, unlocked, 0, 0, 0);
+
+    public static string Record(int clicks, int[] unlocked, int stage, int burps, int farts) =>
+        $"{{\"totalCount\":{clicks},\"stageCount\":{stage},\"burpCount\":{burps},\"fartCount\":{farts},\"enlargeCount\":0,\"boomCount\":0," +
         $"\"achievements\":[{string.Join(",", Enumerable.Range(0, 50).Select(i => unlocked.Contains(i) ? "true" : "false"))}]}}";
+
+    /// <summary>Achievements 0 to last.</summary>
+    public static int[] UpTo(int last) => Enumerable.Range(0, last + 1).ToArray();
+
+    /// <summary>Starts on this save and continues it into the room.</summary>
+    public static Session Continue(string record)
+    {
+        var session = new Session(record, "FirstTime=1\n");
+        session.Run("click Continue", "wait 0.3");
+        return session;
+    }
 
     public void Dispose()
     {
