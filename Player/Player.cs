@@ -95,7 +95,7 @@ public class Player
     static GameObject Find(string name, bool activeOnly)
     {
         var named = Engine.Objects.Where(o => o.name == name || o.name == name + "(Clone)").ToList();
-        return named.FirstOrDefault(o => o.activeInHierarchy) ?? (activeOnly ? null : named.FirstOrDefault());
+        return named.FirstOrDefault(o => o.activeInHierarchy) ?? (activeOnly ? null : named.LastOrDefault());
     }
 
     static Vector3 Center(GameObject go)

@@ -119,10 +119,13 @@ public class MenuTests
     {
         using var session = new Session();
         var manager = session.Find<ResolutionManager>("ResolutionManager");
+        session.Run();
         manager.SetResolution(3);
         manager.SetResolution(-1);
-        Assert.DoesNotContain("screen:", session.Run());
-        Assert.DoesNotContain("SELECTED_RESOLUTION_INDEX", session.Prefs);
+        Assert.DoesNotContain("screen:", session.Printed);
+        manager.SetResolution(2);
+        Assert.Contains("screen: 1280 x 720", session.Printed);
+        Assert.Contains("SELECTED_RESOLUTION_INDEX=2", session.Prefs);
     }
 
     [Fact]

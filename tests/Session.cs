@@ -39,6 +39,9 @@ public sealed class Session : IDisposable
         return output.ToString();
     }
 
+    /// <summary>What was printed since the last command, by calls made from the test.</summary>
+    public string Printed => output.ToString();
+
     public string Prefs => File.Exists(Path.Combine(Data, "prefs.txt")) ? File.ReadAllText(Path.Combine(Data, "prefs.txt")) : "";
 
     public T Find<T>(string name) => UnityEngine.Engine.Objects.First(o => o.name == name).GetComponent<T>();
