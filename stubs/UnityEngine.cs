@@ -34,7 +34,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
         public override int GetHashCode() => base.GetHashCode();
-        public override string ToString() => name;
     }
 
     public sealed class GameObject : Object
@@ -126,7 +125,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localScale = Vector3.one;
 
-        public Vector3 localPosition { get => local; set => local = value; }
+        internal Vector3 localPosition { get => local; set => local = value; }
         public Vector3 position
         {
             get => parentTransform is null ? local : parentTransform.position + local;
@@ -338,7 +337,7 @@ namespace UnityEngine
         public Texture2D(string name) { this.name = name; }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { ForceSoftware }
 
     public static class Cursor
     {
@@ -420,7 +419,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => Engine.FrameTime;
-        public static float time => (float)Engine.now;
     }
 
     public static class Random
@@ -435,7 +433,7 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     /// <summary>Fed by the Player: a press lasts one frame, a held button until it is released.</summary>
     public static class Input
@@ -546,7 +544,6 @@ namespace UnityEngine
         public static Vector2 zero => default;
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-        public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public override string ToString() => $"({x:0.##}, {y:0.##})";
     }
 
@@ -556,8 +553,14 @@ namespace UnityEngine
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 right => new Vector3(1, 0, 0);
-        public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this * (1 / magnitude) : default;
+        public Vector3 normalized
+        {
+            get
+            {
+                float length = (float)Math.Sqrt(x * x + y * y + z * z);
+                return length > 1e-5f ? this * (1 / length) : default;
+            }
+        }
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);

@@ -84,6 +84,15 @@ public class MenuTests
     }
 
     [Fact]
+    public void NothingIsHeardWhileMutedNotEvenTheCharacters()
+    {
+        using var session = new Session(Session.Record(3300, Session.UpTo(31)), "FirstTime=1\nMusic=1\nSound=1\n");
+        string played = session.Run("click Continue", "wait 1", "click FatLady 2", "click Pig 2", "click Belly 4", "wait 9");
+        Assert.Contains("anim FatLady(Clone): Fart", played);
+        Assert.DoesNotContain("\nsound:", played);
+    }
+
+    [Fact]
     public void AchievementsPanelOpensAndClosesAfterItsDelay()
     {
         using var session = new Session();
