@@ -67,16 +67,16 @@ public class CockRoach : MonoBehaviour
     {
         while (true)
         {
-            // The first call finds no clip yet, logs a warning and only picks one.
             PlaySoota();
 
-            // Waits for the clip just chosen, so the wait always matches the next sound to play.
+            // Waits for the clip just played, so the next sound starts when this one ends.
             yield return new WaitForSeconds(currentSoota.length);
         }
     }
 
     public void PlaySoota()
     {
+        ChooseRandomSoota();
         if (currentSoota != null)
         {
             Debug.Log("Playing sound: " + currentSoota.name);
@@ -91,7 +91,6 @@ public class CockRoach : MonoBehaviour
         {
             Debug.LogWarning("CurrentSoota is null!");
         }
-        ChooseRandomSoota();
     }
 
     void ChooseRandomSoota()

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -33,7 +34,7 @@ public class ResolutionManager : MonoBehaviour
             // Only ratios that round to 1.8 are kept. For example, 1920/1080 = 1.777 gives "1.8"
             // and is kept, while 1920/1200 = 1.6 is dropped.
             float aspectRatio = ((float)resolution.width / (float)resolution.height);
-            if (aspectRatio.ToString("F1") != "1.8") continue;
+            if (aspectRatio.ToString("F1", CultureInfo.InvariantCulture) != "1.8") continue;
             // Keeps one entry per size, the one with the highest refresh rate.
             if (!uniqueResDic.ContainsKey(resKey))
                 uniqueResDic[resKey] = resolution;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -113,6 +114,19 @@ public class MenuTests
 
         Assert.Contains("screen: 1920 x 1080 @ 144Hz", session.Start());
         Assert.Contains("value 1 \"1920 x 1080\"", session.Show("Resolution"));
+    }
+
+    [Fact]
+    public void ResolutionListIsTheSameWhereTheCultureWritesADecimalComma()
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            using var session = new Session();
+            Assert.EndsWith("options [2560 x 1440, 1920 x 1080, 1280 x 720]", session.Show("Resolution"));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
