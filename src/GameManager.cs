@@ -127,7 +127,7 @@ public class GameManager : MonoBehaviour
     {
         sootAnim = soot.GetComponent<Animator>();
         // The rooster hit count is stored in PlayerPrefs, separately from the SaveManager data.
-        roosterHitCount = PlayerPrefs.GetInt("RoosterHitCount", 0);
+        roosterHitCount = PlayerPrefs.GetInt(Constants.roosterHitCount, 0);
         _currentClickDelay = clickDelay;
 
         // Continuing restores all counters from the save. Assigning StageCount through its setter
@@ -1204,7 +1204,7 @@ public class GameManager : MonoBehaviour
         radio.transform.GetChild(0).gameObject.SetActive(true);
         roosterPlayedMusic = true;
         // Stored in PlayerPrefs so the radio state can be read outside this scene.
-        PlayerPrefs.SetInt("RadioPlaying", 1);
+        PlayerPrefs.SetInt(Constants.radioPlaying, 1);
     }
 
     /// <summary>

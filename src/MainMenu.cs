@@ -90,7 +90,7 @@ public class MainMenu : MonoBehaviour
 
         // Checked every frame, so Continue shows or hides as soon as SaveManager sets or deletes
         // "FirstTime".
-        if (PlayerPrefs.HasKey("FirstTime"))
+        if (PlayerPrefs.HasKey(Constants.firstTime))
         {
             continueButton.SetActive(true);
         }

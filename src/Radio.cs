@@ -26,6 +26,6 @@ public class Radio : MonoBehaviour
         GameManager.instance.roosterPlayedMusic = false;
         gameObject.transform.GetChild(0).gameObject.SetActive(false);
         animator.SetBool("play", false);
-        PlayerPrefs.SetInt("RadioPlaying", 0);
+        PlayerPrefs.SetInt(Constants.radioPlaying, 0);
     }
 }

@@ -46,7 +46,7 @@ public class SaveManager : Singleton<SaveManager>
 
         // No "FirstTime" key means no progress to keep. An existing file is deleted; if there is
         // no file, the flags are reset instead, which needs MainMenu.instance.
-        if (!PlayerPrefs.HasKey("FirstTime"))
+        if (!PlayerPrefs.HasKey(Constants.firstTime))
         {
 
             int achieveCount = 0;
@@ -91,13 +91,13 @@ public class SaveManager : Singleton<SaveManager>
                 achieveCount++;
             }
 
-            PlayerPrefs.DeleteKey("FirstTime");
+            PlayerPrefs.DeleteKey(Constants.firstTime);
 
             return;
         }
 
         // "FirstTime" marks that a save exists; MainMenu shows Continue from it.
-        PlayerPrefs.SetInt("FirstTime", 1);
+        PlayerPrefs.SetInt(Constants.firstTime, 1);
         foreach (AchievementClass achievement in AchievementUnity.Instance.achivementsContainer.achievements)
         {
             if (achievement.achieved)
