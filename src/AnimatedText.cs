@@ -15,7 +15,7 @@ public class AnimatedText : MonoBehaviour
     void Start()
     {
         textComponent = GetComponent<TextMeshProUGUI>();
-        originalText = gameObject.GetComponent<TextMeshProUGUI>().text;
+        originalText = textComponent.text;
         textComponent.text = string.Empty;
 
         StartCoroutine(AnimateText());

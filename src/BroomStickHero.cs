@@ -29,7 +29,7 @@ public class BroomStickHero : MonoBehaviour
     {
         PassOverRoom();
         // Past x = 6 the rider is treated as off-screen and the laugh is cut.
-        if(this.gameObject.transform.position.x > 6)
+        if(transform.position.x > 6)
         {
             source.Stop();
         }
@@ -37,7 +37,7 @@ public class BroomStickHero : MonoBehaviour
 
     public void PassOverRoom()
     {
-        this.gameObject.transform.Translate(dir * movementSpeed * Time.deltaTime);
+        transform.Translate(dir * movementSpeed * Time.deltaTime);
     }
 
     public void PlaySinisterLaugh()

@@ -15,7 +15,7 @@ public class CharacterAnimator : MonoBehaviour
     {
         if (burpAnimation != null)
         {
-            burpAnimation?.SetActive(true);
+            burpAnimation.SetActive(true);
         }
     }
     public void InactiveBurpAnimation()
@@ -29,7 +29,7 @@ public class CharacterAnimator : MonoBehaviour
     {
         if (fartAnimation != null)
         {
-            fartAnimation?.SetActive(true);
+            fartAnimation.SetActive(true);
         }
     }
     public void InactiveFartAnimation()

@@ -1239,8 +1239,8 @@ public class GameManager : MonoBehaviour
         // again at 3564.
         if (AchievementUnity.Instance.achivementsContainer.achievements[33].achieved)
         {
-            Debug.Log($"Broom is achieved it will again appear after {66 - ((TotalClick) % 66)}");
-            if ((TotalClick) % 66 == 0)
+            Debug.Log($"Broom is achieved it will again appear after {66 - (TotalClick % 66)}");
+            if (TotalClick % 66 == 0)
             {
                 NewCharacterAppears(broomRider, broomRiderOriginalPos);
             }
@@ -1250,8 +1250,8 @@ public class GameManager : MonoBehaviour
         // multiple of 136. For example, 136 × 25 = 3400 is its first appearance after unlocking.
         if (AchievementUnity.Instance.achivementsContainer.achievements[32].achieved)
         {
-            Debug.Log($"MatchFly is achieved it will again appear after {136 - ((TotalClick) % 136)}");
-            if ((TotalClick) % 136 == 0)
+            Debug.Log($"MatchFly is achieved it will again appear after {136 - (TotalClick % 136)}");
+            if (TotalClick % 136 == 0)
             {
                 NewCharacterAppears(matchesFly, matchesFlyOriginalPos);
             }

@@ -102,7 +102,7 @@ public class MainMenu : MonoBehaviour
 
     public void ShowSettingsUI(bool show)
     {
-        settingsUI.gameObject.SetActive(show);
+        settingsUI.SetActive(show);
         Singleton<SoundManager>.Instance.PlayButtonClickSound();
     }
 

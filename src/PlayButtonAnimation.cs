@@ -30,7 +30,7 @@ public class PlayButtonAnimation : MonoBehaviour
             _isScaleBack = true;
             transform.localScale = Vector3.one;
             transform.DORewind();
-            transform.transform.DOPunchScale(Vector3.one*0.2f, 0.3f, 10, 90f).OnComplete(()=> { ShowComplete(); });
+            transform.DOPunchScale(Vector3.one*0.2f, 0.3f, 10, 90f).OnComplete(()=> { ShowComplete(); });
         }
     }
 

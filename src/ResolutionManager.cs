@@ -33,7 +33,7 @@ public class ResolutionManager : MonoBehaviour
             string resKey = $"{resolution.width}x{resolution.height}";
             // Only ratios that round to 1.8 are kept. For example, 1920/1080 = 1.777 gives "1.8"
             // and is kept, while 1920/1200 = 1.6 is dropped.
-            float aspectRatio = ((float)resolution.width / (float)resolution.height);
+            float aspectRatio = (float)resolution.width / resolution.height;
             if (aspectRatio.ToString("F1", CultureInfo.InvariantCulture) != "1.8") continue;
             // Keeps one entry per size, the one with the highest refresh rate.
             if (!uniqueResDic.ContainsKey(resKey))

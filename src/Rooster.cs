@@ -132,8 +132,7 @@ public class Rooster : MonoBehaviour
             Singleton<SoundManager>.Instance.bgSource.Play();
             Singleton<SoundManager>.Instance.bgSource.loop = true;
             var radio = GameObject.FindGameObjectWithTag("Radio");
-            var radiantAnimator = radio.GetComponent<Animator>();
-            radiantAnimator.SetBool("play", false);
+            radio.GetComponent<Animator>().SetBool("play", false);
             radio.transform.GetChild(0).gameObject.SetActive(false);
         }
         // Take-off starts 0.1 s later and flyAway follows 3 s after that, about 3.1 s in total.
