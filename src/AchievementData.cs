@@ -45,16 +45,16 @@ public class AchievementData : ScriptableObject
                 GameManager.instance.CharacterBellyGrows(2);
                 break;
             case 17:
-                GameManager.instance.ChangeCharacteDress(GameManager.instance.suasagecoatController);
+                GameManager.instance.ChangeCharacterDress(GameManager.instance.suasagecoatController);
                 break;
             case 20:
                 GameManager.instance.CharacterBellyGrows(3);
                 break;
             case 21:
-                GameManager.instance.ChangeCharacteDress(GameManager.instance.glassesCharacterController);
+                GameManager.instance.ChangeCharacterDress(GameManager.instance.glassesCharacterController);
                 break;
             case 22:
-                GameManager.instance.ChangeCharacteDress(GameManager.instance.hatCharacterController);
+                GameManager.instance.ChangeCharacterDress(GameManager.instance.hatCharacterController);
                 break;
             case 24:
                 GameManager.instance.NewCharacterAppears(GameManager.instance.radio, GameManager.instance.radioOriginalPos);
@@ -117,7 +117,7 @@ public class AchievementData : ScriptableObject
                 break;
             // Index 49 is the finale; it starts the curtain and credits sequence.
             case 49:
-                GameManager.instance.BoomandCurtainFalls();
+                GameManager.instance.BoomAndCurtainFalls();
                 break;
 
 

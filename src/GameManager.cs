@@ -736,7 +736,7 @@ public class GameManager : MonoBehaviour
         _isAnimPlay = false;
     }
 
-    IEnumerator PlayEnlargeAnimation(int stg)
+    IEnumerator PlayEnlargeAnimation(int stage)
     {
         SoundManager.Instance.PlayEnlargeSound();
         _isAnimPlay = true;
@@ -745,7 +745,7 @@ public class GameManager : MonoBehaviour
         _enlargeCount = 0;
         // The stage, and with it the belly controller swap, is applied only after the grow
         // animation has had 0.6 s to play.
-        StageCount = stg;
+        StageCount = stage;
         _isAnimPlay = false;
     }
 
@@ -1083,7 +1083,7 @@ public class GameManager : MonoBehaviour
     {
         SoundManager.Instance.PlayExitButtonSound();
         exitButtonAnimCurtain.SetTrigger(Exit);
-        // This exit does not save, unlike OnClickExit. After BoomandCurtainFalls the reset state
+        // This exit does not save, unlike OnClickExit. After BoomAndCurtainFalls the reset state
         // has already been written.
         HelperFunctions.Invoke(this, () => { SceneManager.LoadScene(0); }, 0.3f, true);
     }
@@ -1161,9 +1161,9 @@ public class GameManager : MonoBehaviour
         hoof = true;
     }
 
-    public void CharacterBellyGrows(int st)
+    public void CharacterBellyGrows(int stage)
     {
-        StartCoroutine(PlayEnlargeAnimation(st));
+        StartCoroutine(PlayEnlargeAnimation(stage));
     }
 
     public void CharacterGetsFatter()
@@ -1173,7 +1173,7 @@ public class GameManager : MonoBehaviour
     /// <summary>
     /// Replaces the whole animator controller, which also resets the character's animator state.
     /// </summary>
-    public void ChangeCharacteDress(AnimatorOverrideController controller)
+    public void ChangeCharacterDress(AnimatorOverrideController controller)
     {
         characterAnim.runtimeAnimatorController = controller;
     }
@@ -1212,7 +1212,7 @@ public class GameManager : MonoBehaviour
     /// so quitting mid-animation still leaves a reset save. StageCount is not reset here, so the
     /// saved stage keeps its current value.
     /// </summary>
-    public void BoomandCurtainFalls()
+    public void BoomAndCurtainFalls()
     {
         TotalClick = 0;
         _burpCount = 0;

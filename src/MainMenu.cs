@@ -127,9 +127,9 @@ public class MainMenu : MonoBehaviour
         // This clears every PlayerPrefs key, including "FirstTime" and the saved resolution index,
         // not only progress.
         PlayerPrefs.DeleteAll();
-        foreach(AchievementClass achivement in  achievementsData.achievements)
+        foreach(AchievementClass achievement in  achievementsData.achievements)
         {
-            achivement.achieved = false;
+            achievement.achieved = false;
         }
         // Scene 1 loads after 0.2 s; this method returns straight away.
         HelperFunctions.Invoke(this,  () => { SceneManager.LoadScene(1); }, 0.2f);

@@ -58,7 +58,7 @@ public class Rooster : MonoBehaviour
         if(flyAway)
         {
             
-            roosterFliesaway();
+            RoosterFliesAway();
         }
 
     }
@@ -78,7 +78,7 @@ public class Rooster : MonoBehaviour
         }
 
     }
-    public void roosterFliesaway()
+    public void RoosterFliesAway()
     {
         Vector3 direction = (awayPos - transform.position).normalized;
         transform.Translate(direction * movementSpeed * Time.deltaTime);

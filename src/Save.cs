@@ -124,7 +124,7 @@ public class SaveManager : Singleton<SaveManager>
         Debug.Log("Saved");
     }
 
-    public void Load() // Load
+    public void Load()
     {
         string path = Application.persistentDataPath + "/record.json"; // Normal Directory to save in.
         Debug.Log(path);
@@ -144,29 +144,29 @@ public class SaveManager : Singleton<SaveManager>
             {
                 // The bound is the saved array length (50 by default), so the target list needs at
                 // least that many entries.
-                for (int achiveloop = 0; achiveloop < data.achievements.Length; achiveloop++)
+                for (int index = 0; index < data.achievements.Length; index++)
                 {
-                    if (data.achievements[achiveloop])
+                    if (data.achievements[index])
                     {
-                        MainMenu.instance.achievementsData.achievements[achiveloop].achieved = true;
+                        MainMenu.instance.achievementsData.achievements[index].achieved = true;
                     }
                     else
                     {
-                        MainMenu.instance.achievementsData.achievements[achiveloop].achieved = false;
+                        MainMenu.instance.achievementsData.achievements[index].achieved = false;
                     }
                 }
             }
             else
             {
-                for (int achiveloop = 0; achiveloop < data.achievements.Length; achiveloop++)
+                for (int index = 0; index < data.achievements.Length; index++)
                 {
-                    if (data.achievements[achiveloop])
+                    if (data.achievements[index])
                     {
-                        AchievementUnity.Instance.achivementsContainer.achievements[achiveloop].achieved = true;
+                        AchievementUnity.Instance.achivementsContainer.achievements[index].achieved = true;
                     }
                     else
                     {
-                        AchievementUnity.Instance.achivementsContainer.achievements[achiveloop].achieved = false;
+                        AchievementUnity.Instance.achivementsContainer.achievements[index].achieved = false;
                     }
                 }
             }

@@ -106,12 +106,12 @@ public class SoundManager : Singleton<SoundManager>
             effectsSource.PlayOneShot(burpSound[UnityEngine.Random.Range(0, burpSound.Length)]);
     }
 
-    private void ControlMusic(bool check)
+    private void ControlMusic(bool audible)
     {
-        bgSource.mute = !check;
+        bgSource.mute = !audible;
     }
-    private void ControlSound(bool check)
+    private void ControlSound(bool audible)
     {
-        effectsSource.mute = !check;
+        effectsSource.mute = !audible;
     }
 }
